@@ -8,7 +8,7 @@ namespace Begin
     }
 
     /// <summary>
-    /// Not read in either file shown here.
+    /// Radius of each snowflake, which Form1 draws.
     /// </summary>
     public static double Snow_Radius = 0.4;
   }

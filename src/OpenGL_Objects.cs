@@ -98,17 +98,14 @@ namespace Begin
        GL.TexCoord2(0, 0); GL.Vertex3(60, 20, 0);
        GL.TexCoord2(0, 1); GL.Vertex3(60, -10, 20);
        GL.TexCoord2(.5, 1); GL.Vertex3(60, -10, -20);
-       // Disable inside Begin/End is not a legal GL call there; texturing stays enabled until a
-       // later call turns it off.
-       GL.Disable(EnableCap.Texture2D);
        GL.End();
 
        GL.Begin(BeginMode.Polygon);
        GL.TexCoord2(0, 0); GL.Vertex3(-10, 20, 0);
        GL.TexCoord2(0, 1); GL.Vertex3(-10, -10, 20);
        GL.TexCoord2(.5, 1); GL.Vertex3(-10, -10, -20);
-       GL.Disable(EnableCap.Texture2D);
        GL.End();
+       GL.Disable(EnableCap.Texture2D);
 
        InitTexturing();
        GL.Color4(Color.White);
@@ -122,8 +119,8 @@ namespace Begin
        GL.TexCoord2(1, 0); GL.Vertex3(50, -50, 21);
        GL.TexCoord2(1, 1); GL.Vertex3(50, -20, 21);
        GL.TexCoord2(0, 1); GL.Vertex3(40, -20, 21);
-       GL.Disable(EnableCap.Texture2D);
        GL.End();
+       GL.Disable(EnableCap.Texture2D);
 
        InitTexturing();
        GL.Color4(Color.White);
@@ -143,8 +140,8 @@ namespace Begin
        GL.TexCoord2(1, 0); GL.Vertex3(40, -30, -21);
        GL.TexCoord2(1, 1); GL.Vertex3(40, -20, -21);
        GL.TexCoord2(0, 1); GL.Vertex3(15, -20, -21);
-       GL.Disable(EnableCap.Texture2D);
        GL.End();
+       GL.Disable(EnableCap.Texture2D);
 
 
       InitTexturing();
@@ -165,8 +162,8 @@ namespace Begin
       GL.TexCoord2(1, 0); GL.Vertex3(60, -10, 20);
       GL.TexCoord2(1, 1); GL.Vertex3(60, 20, 0);
       GL.TexCoord2(0, 1); GL.Vertex3(-10, 20, 0);
-      GL.Disable(EnableCap.Texture2D);
       GL.End();
+      GL.Disable(EnableCap.Texture2D);
 
   
 
@@ -260,8 +257,8 @@ namespace Begin
         GL.Vertex3(Math.Cos(i * 2 * Math.PI / 100)*rad, -50, Math.Sin(i * 2 * Math.PI / 100)*rad);
        
       }
-      GL.Disable(EnableCap.Texture2D);
       GL.End();
+      GL.Disable(EnableCap.Texture2D);
       InitTexturing();
       GL.Color4(Color.White);
       bmp = Resources.metal;
