@@ -31,6 +31,7 @@ namespace Begin
       form.Dispose();
     }
 
+    // The back buffer, which keeps the frame after the swap here; the front reads black under Xvfb.
     static byte[] Read(int x, int y, int width, int height)
     {
       GL.ReadBuffer(ReadBufferMode.Back);
