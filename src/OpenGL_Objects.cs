@@ -24,6 +24,7 @@ namespace Begin
       Bitmap bmp = Resources.tree;
       int T;
       T = CreateTextureFromBitmap(bmp);
+      bmp.Dispose();
       GL.BindTexture(TextureTarget.Texture2D, T);
       // Eleven stacked cones: each layer sits 5 units lower and grows wider (radius 5+2*Va) and
       // taller (10+Va), so Va=10 gives radius 25, height 20 at y=-20.
@@ -41,10 +42,12 @@ namespace Begin
         Glu.DeleteQuadric(quadric00);
         GL.PopMatrix();
       }
+      GL.DeleteTexture(T);
       InitTexturing();
       GL.Color4(Color.White);
        bmp = Resources.wood;
        T = CreateTextureFromBitmap(bmp);
+       bmp.Dispose();
        GL.BindTexture(TextureTarget.Texture2D, T);
        GL.PushMatrix();
        // Va is 11 after the loop, so the trunk starts at y=-25, just under the lowest cone, and
@@ -56,12 +59,14 @@ namespace Begin
        Glu.Cylinder(quadric0, 4, 4, 30, 10, 10);
        Glu.DeleteQuadric(quadric0);
        GL.PopMatrix();
+       GL.DeleteTexture(T);
 
      
        InitTexturing();
        GL.Color4(Color.White);
        bmp = Resources.wall;
        T = CreateTextureFromBitmap(bmp);
+       bmp.Dispose();
        GL.BindTexture(TextureTarget.Texture2D, T);
        // Walls span x -10..60, y -50..-10, z -20..20; the roof and gable vertices below reuse
        // these corners exactly.
@@ -106,11 +111,13 @@ namespace Begin
        GL.TexCoord2(.5, 1); GL.Vertex3(-10, -10, -20);
        GL.End();
        GL.Disable(EnableCap.Texture2D);
+       GL.DeleteTexture(T);
 
        InitTexturing();
        GL.Color4(Color.White);
        bmp = Resources.door;
        T = CreateTextureFromBitmap(bmp);
+       bmp.Dispose();
        GL.BindTexture(TextureTarget.Texture2D, T);
        GL.Begin(BeginMode.Polygon);
        // z=21 lifts the door one unit off the front wall at z=20 so it does not depth-fight with
@@ -121,11 +128,13 @@ namespace Begin
        GL.TexCoord2(0, 1); GL.Vertex3(40, -20, 21);
        GL.End();
        GL.Disable(EnableCap.Texture2D);
+       GL.DeleteTexture(T);
 
        InitTexturing();
        GL.Color4(Color.White);
        bmp = Resources.window;
        T = CreateTextureFromBitmap(bmp);
+       bmp.Dispose();
        GL.BindTexture(TextureTarget.Texture2D, T);
        GL.Begin(BeginMode.Polygon);
        GL.TexCoord2(0, 0); GL.Vertex3(-5, -30, 21);
@@ -142,12 +151,14 @@ namespace Begin
        GL.TexCoord2(0, 1); GL.Vertex3(15, -20, -21);
        GL.End();
        GL.Disable(EnableCap.Texture2D);
+       GL.DeleteTexture(T);
 
 
       InitTexturing();
       GL.Color4(Color.White);
       bmp = Resources.roof;
       T = CreateTextureFromBitmap(bmp);
+      bmp.Dispose();
       GL.BindTexture(TextureTarget.Texture2D, T);
       // Each roof slope runs from an eave at y=-10 to the ridge at y=20, z=0.
       GL.Begin(BeginMode.Polygon);
@@ -164,6 +175,7 @@ namespace Begin
       GL.TexCoord2(0, 1); GL.Vertex3(-10, 20, 0);
       GL.End();
       GL.Disable(EnableCap.Texture2D);
+      GL.DeleteTexture(T);
 
   
 
@@ -185,7 +197,9 @@ namespace Begin
 
     public static int CreateTextureFromFile(string path)
     {
-      return CreateTextureFromBitmap(new Bitmap(Image.FromFile(path)));
+      using (Image image = Image.FromFile(path))
+      using (Bitmap bitmap = new Bitmap(image))
+        return CreateTextureFromBitmap(bitmap);
     }
 
     /// <summary>
@@ -245,6 +259,7 @@ namespace Begin
       Bitmap bmp = Resources.snow;
       int T;
       T = CreateTextureFromBitmap(bmp);
+      bmp.Dispose();
       GL.BindTexture(TextureTarget.Texture2D, T);
       GL.Begin(BeginMode.Polygon);
       // The 100 rim points form a convex polygon, which Polygon mode requires.
@@ -259,10 +274,12 @@ namespace Begin
       }
       GL.End();
       GL.Disable(EnableCap.Texture2D);
+      GL.DeleteTexture(T);
       InitTexturing();
       GL.Color4(Color.White);
       bmp = Resources.metal;
       T = CreateTextureFromBitmap(bmp);
+      bmp.Dispose();
       GL.BindTexture(TextureTarget.Texture2D, T);
       GL.PushMatrix();
       GL.Translate(0, -50, 0);
@@ -283,6 +300,7 @@ namespace Begin
       Glu.DeleteQuadric(quadric3);
       GL.PopMatrix();
       GL.Disable(EnableCap.Texture2D);
+      GL.DeleteTexture(T);
     }
     OpenTK.GLControl FRAME;
     public OpenGL_Objects(OpenTK.GLControl FRAME)
@@ -290,9 +308,7 @@ namespace Begin
       this.FRAME = FRAME;
       GL.MatrixMode(OpenTK.Graphics.OpenGL.MatrixMode.Projection);
       GL.LoadIdentity();
-      // Width/Height is integer division, so an 800x600 control gives aspect 1, and a control
-      // taller than it is wide gives 0.
-      Glu.Perspective(45.0, FRAME.Width / FRAME.Height, 1.0, 10000.0);
+      Glu.Perspective(45.0, (double)FRAME.Width / FRAME.Height, 1.0, 10000.0);
       GL.MatrixMode(OpenTK.Graphics.OpenGL.MatrixMode.Modelview);
       GL.LoadIdentity();
       GL.Viewport(0, 0, FRAME.Width, FRAME.Height);
@@ -300,8 +316,8 @@ namespace Begin
     }
     float z = 0.1f;
     /// <summary>
-    /// Uses a square viewport sized by the shorter side, which keeps the integer-rounded aspect of
-    /// 1 from stretching the scene.
+    /// Uses a square viewport sized by the shorter side, which keeps the aspect of 1 that the
+    /// square control gives at start from stretching the scene.
     /// </summary>
     public void set(OpenTK.GLControl FRAME)
     {

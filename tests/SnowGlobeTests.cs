@@ -65,6 +65,20 @@ namespace Begin
         int drawn = Enumerable.Range(0, 600 * 600).Count(i => shot.GetPixel(i % 600, i / 600).ToArgb() != Color.Black.ToArgb());
         Assert.True(drawn > 600 * 600 / 2, drawn + " pixels drawn");
       }
+      // Frame after frame, the textures of the last frame are let go.
+      int textures = LiveTextures();
+      form.DrawFrame();
+      Assert.Equal(textures, LiveTextures());
+      // A control taller than it is wide still shows the globe.
+      form.ClientSize = new Size(400, 700);
+      form.globe = new OpenGL_Objects(form.glControl);
+      form.DrawFrame();
+      Assert.True(Colour(200, 350).Sum() > 10);
+    }
+
+    static int LiveTextures()
+    {
+      return Enumerable.Range(1, GL.GenTexture()).Count(GL.IsTexture);
     }
 
     [Fact]
