@@ -191,8 +191,7 @@ namespace Begin
       // Nearest filtering on both axes; no mipmaps are made, so the min filter must not need them
       // or the texture is incomplete.
       GL.TexParameter(TextureTarget.Texture2D,TextureParameterName.TextureMagFilter,(int)All.Nearest);
-      int minFilter = (int)All.Nearest;
-      GL.TexParameter(TextureTarget.Texture2D,TextureParameterName.TextureMinFilter,minFilter);
+      GL.TexParameter(TextureTarget.Texture2D,TextureParameterName.TextureMinFilter,(int)All.Nearest);
     }
 
     public static int CreateTextureFromFile(string path)
