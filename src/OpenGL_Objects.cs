@@ -325,7 +325,7 @@ namespace Begin
       else
         GL.Viewport(0, 0, FRAME.Height, FRAME.Height);
     }
-    public void LightOn(float p_amb, float p_amb2)
+    public void LightOn(float brightness, float brightness2)
     {
 
 
@@ -345,18 +345,16 @@ namespace Begin
 
       float[] model_ambient = { 0.1f, 0.1f, 0.1f, 1.0f };//Do swiatla globalnego
 
-      float[] ambient =  {p_amb, p_amb, p_amb, 1.0f};
-      float[] diffuse = { 0.7f, 0.7f, 0.3f,1.0f };
+      float[] diffuse =  {brightness, brightness, brightness, 1.0f};
+      float[] specular = { 0.7f, 0.7f, 0.3f,1.0f };
       // w=0 makes Light0 directional, pointing along (1,1,0), and the position is transformed by
       // the current modelview.
       float[] position = { 1.0f, 1.0f, 0.0f, 0.0f };
 
       GL.LightModel(LightModelParameter.LightModelAmbient, model_ambient);
 
-      // The ambient array p_amb feeds Diffuse and the diffuse array feeds Specular, so p_amb sets
-      // Light0's diffuse brightness.
-      GL.Light(LightName.Light0, LightParameter.Diffuse, ambient);
-      GL.Light(LightName.Light0, LightParameter.Specular, diffuse);
+      GL.Light(LightName.Light0, LightParameter.Diffuse, diffuse);
+      GL.Light(LightName.Light0, LightParameter.Specular, specular);
       GL.Light(LightName.Light0, LightParameter.Position, position);
       GL.Enable(EnableCap.Light0);
 
@@ -376,16 +374,16 @@ namespace Begin
       
       float[] model_ambient2 = { 0.3f, 0.3f, 0.3f, 1.0f };//Do swiatla globalnego
 
-      float[] ambient2 = { p_amb2, p_amb2, p_amb2, 1.0f };
-      float[] diffuse2 = { 0.7f, 0.7f, 0.3f, 1.0f };
+      float[] diffuse2 = { brightness2, brightness2, brightness2, 1.0f };
+      float[] specular2 = { 0.7f, 0.7f, 0.3f, 1.0f };
       // w=1 makes Light1 a point light at x=400.
       float[] position2 = { 400.0f, 1.0f, 1.0f, 1.0f };
 
       // This overrides the 0.1 global ambient set above, so the scene ends up with 0.3.
       GL.LightModel(LightModelParameter.LightModelAmbient, model_ambient2);
 
-      GL.Light(LightName.Light1, LightParameter.Diffuse, ambient2);
-      GL.Light(LightName.Light1, LightParameter.Specular, diffuse2);
+      GL.Light(LightName.Light1, LightParameter.Diffuse, diffuse2);
+      GL.Light(LightName.Light1, LightParameter.Specular, specular2);
       GL.Light(LightName.Light1, LightParameter.Position, position2);
       GL.Enable(EnableCap.Light1);
 
@@ -428,8 +426,8 @@ namespace Begin
       // Additive blending (src alpha, one) brightens what is behind the glass regardless of draw
       // order, but the glass still writes depth and hides anything drawn after it.
       GL.BlendFunc(BlendingFactorSrc.SrcAlpha,BlendingFactorDest.One);
-      float[] Ambwhite = { 0.2f, 0.2f, 0.2f, 0.2f };
-      GL.Material(MaterialFace.FrontAndBack, MaterialParameter.Specular, Ambwhite);
+      float[] specular = { 0.2f, 0.2f, 0.2f, 0.2f };
+      GL.Material(MaterialFace.FrontAndBack, MaterialParameter.Specular, specular);
       GL.Translate(tr1, tr2, tr3);
       // The rotation axis gets 180 added to its X, so a zero axis input still gives a valid axis.
       GL.Rotate(rotangle + 270, rot1 + 180.0f, rot2, rot3);
