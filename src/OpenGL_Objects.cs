@@ -17,7 +17,7 @@ namespace Begin
   {
     public static void CreateTree()
     {
-      int Va = 0;
+      int layer = 0;
      
       InitTexturing();
       GL.Color4(Color.White);
@@ -26,19 +26,19 @@ namespace Begin
       T = CreateTextureFromBitmap(bmp);
       bmp.Dispose();
       GL.BindTexture(TextureTarget.Texture2D, T);
-      // Eleven stacked cones: each layer sits 5 units lower and grows wider (radius 5+2*Va) and
-      // taller (10+Va), so Va=10 gives radius 25, height 20 at y=-20.
-      for (Va = 0; Va < 11; Va++)
+      // Eleven stacked cones: each layer sits 5 units lower and grows wider (radius 5+2*layer) and
+      // taller (10+layer), so layer=10 gives radius 25, height 20 at y=-20.
+      for (layer = 0; layer < 11; layer++)
       {
         GL.PushMatrix();
-        GL.Translate(-45.0f, 30.0f - 5.0f * Va, 0.0f);
+        GL.Translate(-45.0f, 30.0f - 5.0f * layer, 0.0f);
         GL.Rotate(90.0f, 1.0f, 0.0f, 0.0f);
         IntPtr quadric00;
         quadric00 = Glu.NewQuadric();
         Glu.QuadricTexture(quadric00, true);
         // Base radius 0 makes a cone; the +90 degree X rotation turns the quadric's Z axis to
         // point down, so each cone hangs from its apex.
-        Glu.Cylinder(quadric00, 0, 5 + 2 * Va, 10 + Va, 8, 8);
+        Glu.Cylinder(quadric00, 0, 5 + 2 * layer, 10 + layer, 8, 8);
         Glu.DeleteQuadric(quadric00);
         GL.PopMatrix();
       }
@@ -50,9 +50,9 @@ namespace Begin
        bmp.Dispose();
        GL.BindTexture(TextureTarget.Texture2D, T);
        GL.PushMatrix();
-       // Va is 11 after the loop, so the trunk starts at y=-25, just under the lowest cone, and
+       // layer is 11 after the loop, so the trunk starts at y=-25, just under the lowest cone, and
        // extends 30 units down to y=-55.
-       GL.Translate(-45.0f, 30.0f - 5.0f * Va, 0.0f);
+       GL.Translate(-45.0f, 30.0f - 5.0f * layer, 0.0f);
        GL.Rotate(90.0f, 1.0f, 0.0f, 0.0f);
        IntPtr quadric0 = Glu.NewQuadric();
        Glu.QuadricTexture(quadric0, true);
